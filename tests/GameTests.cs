@@ -7,6 +7,7 @@ using Xunit;
 /// </summary>
 public class GameTests {
 	
+	private static readonly string[] dishes = { "rulla", "kala", "lasi_oma", "lasi_piru" };
 	private TriggerManager trigger;
 	private AudioSource audio;
 	
@@ -105,7 +106,7 @@ public class GameTests {
 		Click("menu_auki");
 		Assert.Null(Find("menu_auki"));
 		Assert.Equal(before + 200, Meter());
-		foreach(string dish in new[]{ "rulla", "kala", "lasi_oma", "lasi_piru" }){
+		foreach(string dish in dishes){
 			Assert.True(Find(dish).renderer.enabled && Find(dish).collider.enabled);
 		}
 	}
@@ -117,7 +118,7 @@ public class GameTests {
 		Click("lasku");
 		Assert.Equal(line, Line());
 		Assert.NotNull(Find("lasku"));
-		foreach(string dish in new[]{ "rulla", "kala", "lasi_oma", "lasi_piru" }){
+		foreach(string dish in dishes){
 			Click(dish, dish, dish);
 			Assert.False(Find(dish).collider.enabled);
 		}
@@ -131,7 +132,7 @@ public class GameTests {
 	[Fact]
 	public void EatingTheBillFadesOut(){
 		Order();
-		foreach(string dish in new[]{ "rulla", "kala", "lasi_oma", "lasi_piru" }){
+		foreach(string dish in dishes){
 			Click(dish, dish, dish);
 		}
 		Click("lasku");
