@@ -87,10 +87,10 @@ public class TriggerManager : MonoBehaviour {
 		Ray ray = Camera.main.ScreenPointToRay(Input.mousePosition);
 		
 		// The meal is done once the four items (rolls, fish, both glasses) have each counted once.
-		// isLasku makes the bill's movement and text start only on the first such frame.
+		// isLasku makes the table clearing, the bill's movement and text start only on the first such frame.
 		if(mealCount==4){
-			StartCoroutine(this.gameObject.GetComponent<OrderScript>().FinishOrder());
 			if(!isLasku){
+				StartCoroutine(this.gameObject.GetComponent<OrderScript>().FinishOrder());
 				isLasku = true;
 				lasku.GetComponent<MovementScript>().enabled = true;
 				lasku.GetComponent<MovementScript>().Initialize(new Vector3(0.017f,-0.291f,-0.009f), 0.02f);
@@ -111,7 +111,7 @@ public class TriggerManager : MonoBehaviour {
 					Camera.main.GetComponent<MeterManager>().riseMeter(500.0f);
 				}
 					// Tapetaan uudestaan puhelinta
-				if(Input.GetMouseButtonDown(0)&&isPuhelin){
+				else if(Input.GetMouseButtonDown(0)&&isPuhelin){
 					puhelin.GetComponent<MovementScript>().enabled = true;
 					puhelin.GetComponent<MovementScript>().Initialize(new Vector3(0.823f, -0.297f,-1.146f), 0.01f);
 					

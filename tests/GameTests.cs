@@ -53,6 +53,11 @@ public class GameTests {
 		Assert.StartsWith("Welcome, my lord!", Line());
 		Assert.Equal(500, Meter());
 		Assert.Contains(trigger.audioclips[6], audio.played);
+		Vector3 phone = Find("puhelin").transform.position;
+		Frames(100);
+		Assert.Equal(phone, Find("puhelin").transform.position);
+		Click("puhelin");
+		Assert.Equal(500, Meter());
 		Frames(100);
 		Assert.Equal(new Vector3(0.823f, -0.297f, -1.146f), Find("puhelin").transform.position);
 		Assert.Equal(-0.104f, Find("piru").transform.position.y);
@@ -124,6 +129,7 @@ public class GameTests {
 		}
 		Assert.Equal("This receipt looks edible. I should eat this, would it be okay?", Line());
 		Assert.True(Find("lasku").transform.position.y > -1.0f);
+		Assert.Equal(1, Engine.Waiting);
 		Frames(120);
 		Assert.Null(Find("rulla"));
 		Assert.Null(Find("lasi_piru"));

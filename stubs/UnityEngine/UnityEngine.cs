@@ -233,6 +233,8 @@ namespace UnityEngine {
 		private static List<KeyValuePair<IEnumerator, float>> routines = new List<KeyValuePair<IEnumerator, float>>();
 		private static float time;
 
+		public static int Waiting { get { return routines.Count; } }
+
 		public static void Reset(){
 			objects.Clear();
 			routines.Clear();
