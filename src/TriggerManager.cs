@@ -40,7 +40,6 @@ public class TriggerManager : MonoBehaviour {
 	
 	private int mealCount;
 	
-	private static Dictionary <string, int> i;
 	/// <summary>
 	/// Every tag looked up here must exist in the scene, since each result is used straight away.
 	/// </summary>
